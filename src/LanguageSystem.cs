@@ -54,7 +54,7 @@ namespace Localization {
                     PlayerPrefs.SetInt(languageSavingKey, (int)currentLanguage);
                 }
             }
-            SetLanguage(Languages.Hungarian);
+            SetLanguage(currentLanguage);
         }
 
         public void SetLanguage(Languages language)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -79,6 +80,24 @@ namespace Localization.Tests
         {
             return Make<DictionaryObjectComponent>(groups => groups.DictionaryObjects = new[] { Hungarian, English }
                 .Select(language => new DictionaryObjectComponent.DictionaryObjectData { Language = language, Objects = new[] { new GameObject(language.ToString()) } }).ToArray());
+        }
+
+        [Theory]
+        [InlineData(2, "hu-HU", 2)]
+        [InlineData(0, "en-US", 2)]
+        [InlineData(0, "hu-HU", 1)]
+        public void LanguageSystemWakesInTheSavedLanguageElseBySystemLanguageAndSavesAndAnnouncesIt(int saved, string systemCulture, int expected)
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo(systemCulture);
+            if (saved != 0)
+            {
+                PlayerPrefs.SetInt("Language", saved);
+            }
+            int announced = 0;
+            LanguageSystem system = Make<LanguageSystem>(component => component.OnLanguageChanged = () => announced++);
+            Assert.Equal((LanguageSystem.Languages)expected, system.CurrentLanguage);
+            Assert.Equal(expected, PlayerPrefs.GetInt("Language"));
+            Assert.Equal(1, announced);
         }
 
         [Fact]
