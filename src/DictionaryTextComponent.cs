@@ -21,8 +21,7 @@ namespace Localization
 
         protected override void OnEnableVirtual()
         {
-            // The myText check means a TextMeshPro-only object is not refreshed here on re-enable.
-            if (SingletonBase<LanguageSystem>.Instance != null && myText != null)
+            if (SingletonBase<LanguageSystem>.Instance != null)
             {
                 UpdateText();
             }

@@ -195,18 +195,21 @@ namespace Localization.Tests
             Sprite hungarian = new Sprite();
             Sprite english = new Sprite();
             Text text = TextObject().GetComponent<Text>();
+            TextMeshProUGUI textMeshOnly = TextObject(false).GetComponent<TextMeshProUGUI>();
             Image image = Flag(null, (Hungarian, hungarian), (English, english));
             DictionaryObjectComponent groups = Groups();
-            GameObject[] switchedOff = { text.gameObject, image.gameObject, groups.gameObject };
+            GameObject[] switchedOff = { text.gameObject, textMeshOnly.gameObject, image.gameObject, groups.gameObject };
             MonoBehaviour.RunFrame();
             Array.ForEach(switchedOff, gameObject => gameObject.SetActive(false));
             system.SetLanguage(English);
             Assert.Equal("Szia", text.text);
+            Assert.Equal("Szia", textMeshOnly.text);
             Assert.Same(hungarian, image.sprite);
             Assert.True(groups.DictionaryObjects[0].Objects[0].activeSelf);
 
             Array.ForEach(switchedOff, gameObject => gameObject.SetActive(true));
             Assert.Equal("Hello", text.text);
+            Assert.Equal("Hello", textMeshOnly.text);
             Assert.Same(english, image.sprite);
             Assert.False(groups.DictionaryObjects[0].Objects[0].activeSelf);
         }
