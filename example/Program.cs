@@ -25,7 +25,7 @@ namespace Localization
             List<GameObject> texts = database.DictionaryList.Select(entry => Inactive(entry.Key, scene)).ToList();
             foreach (GameObject text in texts)
             {
-                if (scene.IndexOf(text) % 2 == 0)
+                if (texts.IndexOf(text) % 2 == 0)
                 {
                     text.AddComponent<Text>();
                 }
@@ -42,10 +42,12 @@ namespace Localization
             flagSprite.DictionarySprites = languages.Select(language => new DictionarySpriteComponent.DictionarySpriteData { Language = language, sprite = new Sprite { name = language + " flag" } }).ToArray();
             DictionaryObjectComponent banners = Inactive("banners", scene).AddComponent<DictionaryObjectComponent>();
             banners.DictionaryObjects = languages.Select(language => new DictionaryObjectComponent.DictionaryObjectData { Language = language, Objects = new[] { new GameObject(language + " banner") } }).ToArray();
-            Dictionary<string, DictionarySetter> buttons = languages.ToDictionary(language => language.ToString(), language => Inactive(language + " button", scene).AddComponent<DictionarySetter>());
+            Dictionary<string, DictionarySetter> buttons = new Dictionary<string, DictionarySetter>();
             foreach (LanguageSystem.Languages language in languages)
             {
-                buttons[language.ToString()].Language = language;
+                DictionarySetter button = Inactive(language + " button", scene).AddComponent<DictionarySetter>();
+                button.Language = language;
+                buttons[language.ToString()] = button;
             }
             Inactive("LanguageSystem", scene).AddComponent<LanguageSystem>().dictionaryDatabaseAsset = database;
             scene.ForEach(gameObject => gameObject.SetActive(true));
