@@ -32,7 +32,10 @@ namespace Localization
         /// </summary>
         private void OnDisable()
         {
-            SingletonBase<LanguageSystem>.Instance.OnLanguageChanged -= UpdateText;
+            if (SingletonBase<LanguageSystem>.Instance != null)
+            {
+                SingletonBase<LanguageSystem>.Instance.OnLanguageChanged -= UpdateText;
+            }
             OnDisableVirtual();
         }
         protected virtual void OnEnableVirtual() { }
