@@ -14,12 +14,12 @@ namespace Localization
         /// </summary>
         public string GetHunValue(string Key)
         {
-            return DictionaryList.Where(x => x.Key.ToLower().Equals(Key.ToLower())).FirstOrDefault().HunValue;
+            return DictionaryList.Where(x => x.Key.ToLower().Equals(Key.ToLower())).FirstOrDefault()?.HunValue;
         }
 
         public string GetEngValue(string Key)
         {
-            return DictionaryList.Where(x => x.Key.ToLower().Equals(Key.ToLower())).FirstOrDefault().EngValue;
+            return DictionaryList.Where(x => x.Key.ToLower().Equals(Key.ToLower())).FirstOrDefault()?.EngValue;
         }
 
         /// <summary>
