@@ -27,9 +27,9 @@ namespace Localization {
             else
             {
                 Destroy(gameObject);
+                return;
             }
 
-            // Runs for every instance, including one whose object was just destroyed.
             OnAwake();
         }
 
