@@ -23,17 +23,17 @@ namespace Localization
             List<GameObject> scene = new List<GameObject>();
 
             List<GameObject> texts = database.DictionaryList.Select(entry => Inactive(entry.Key, scene)).ToList();
-            foreach (GameObject text in texts)
+            for (int i = 0; i < texts.Count; i++)
             {
-                if (texts.IndexOf(text) % 2 == 0)
+                if (i % 2 == 0)
                 {
-                    text.AddComponent<Text>();
+                    texts[i].AddComponent<Text>();
                 }
                 else
                 {
-                    text.AddComponent<TextMeshProUGUI>();
+                    texts[i].AddComponent<TextMeshProUGUI>();
                 }
-                text.AddComponent<DictionaryTextComponent>().Key = text.name;
+                texts[i].AddComponent<DictionaryTextComponent>().Key = texts[i].name;
             }
 
             Image flag = Inactive("flag", scene).AddComponent<Image>();
