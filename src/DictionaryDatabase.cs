@@ -32,9 +32,9 @@ namespace Localization
             /// Used as a dictionary key by LanguageSystem, so keys must be unique with exact case.
             /// </summary>
             public string Key;
-            [TextAreaAttribute(0, 10000)]
+            [TextArea(0, 10000)]
             public string HunValue;
-            [TextAreaAttribute(0, 10000)]
+            [TextArea(0, 10000)]
             public string EngValue;
         }
     }
